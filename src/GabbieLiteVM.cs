@@ -51,6 +51,7 @@ namespace Ixtelin.Synapse3.Advanced.ViewModel
             CreateCancelCommand();
             CreateDeleteButtonPressedCommand();
             CreateCancelDeleteCommandCommand();
+            InitializeOBM();
         }
 
         
