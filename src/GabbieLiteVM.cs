@@ -311,10 +311,9 @@ namespace Ixtelin.Synapse3.Advanced.ViewModel
                             if (macro != null)
                             {
                                 var macroMem = onBoardMemClient.GetMacroSize(device.Handle, macro);
-                                // Matching is on the on-board name, but the entry is then given
-                                // the name from the macro client, so the lookup only merges
-                                // duplicates when the two names agree.
-                                var storedMacro = GetGabbieLite.GabbieLiteStoredMacrosList.FirstOrDefault(x => x.MacroName == obmMacro.Name);
+                                // Matching is on the name from the macro client, the same name
+                                // the entry is given, so duplicates are merged.
+                                var storedMacro = GetGabbieLite.GabbieLiteStoredMacrosList.FirstOrDefault(x => x.MacroName == macro.Name);
                                 if (storedMacro == null)
                                 {
                                     storedMacro = new Ixtelin.Synapse3.Model.GabbieLiteStoredMacros();
@@ -459,7 +458,7 @@ namespace Ixtelin.Synapse3.Advanced.ViewModel
                             if (activeProfileModel != null)
                             {
                                 objGabbieLite.IsCallFromUI = false;
-                                SelectedProfile = activeProfileModel;
+                                Application.Current.Dispatcher.Invoke(() => SelectedProfile = activeProfileModel);
                                 objGabbieLite.IsCallFromUI = true;
                             }
                         }
@@ -494,8 +493,9 @@ namespace Ixtelin.Synapse3.Advanced.ViewModel
                 var selectedProfile = SelectedProfile;
                 using (var pc = new ProfileControllerClient())
                 {
-                    // The local copy is updated before Rename is called, so the new name stays on
-                    // the item even if the rename reports failure.
+                    // The local copy is updated before Rename is called and set back to the old
+                    // name if the rename reports failure.
+                    var oldName = selectedProfile.DeviceProfile.Name;
                     selectedProfile.DeviceProfile.Name = newName;
                     selectedProfile.ProfileNameLocal = newName;
                     if (pc.Rename(selectedProfile.DeviceProfile))
@@ -511,6 +511,11 @@ namespace Ixtelin.Synapse3.Advanced.ViewModel
                             }
                         }
                         UpdateStoredMacrosList();
+                    }
+                    else
+                    {
+                        selectedProfile.DeviceProfile.Name = oldName;
+                        selectedProfile.ProfileNameLocal = oldName;
                     }
                 }
             }
