@@ -272,9 +272,7 @@ namespace Ixtelin.Synapse3.Advanced.ViewModel
                 MaxObmProfiles = OBMData.MaxProfiles;
                 // Available memory is rounded half away from zero before use, for example 12.5
                 // becomes 13.
-                var value = Convert.ToDecimal(OBMData.AvailableMemory);
-                var ret = Math.Round(value, MidpointRounding.AwayFromZero);
-                GetGabbieLite.AvailableMem = (double)Convert.ToInt32(ret);
+                GetGabbieLite.AvailableMem = Convert.ToInt32(Math.Round(Convert.ToDecimal(OBMData.AvailableMemory), MidpointRounding.AwayFromZero));
             }
             UpdateStoredMacrosList();
             RzLogger.WriteLine("GabbieLiteVM InitializeOBM Completed");
