@@ -50,7 +50,7 @@ namespace Ixtelin.Synapse3.Advanced.ViewModel
             CreateDuplicateProfileCommand();
             CreateCancelCommand();
             CreateDeleteButtonPressedCommand();
-            CreateCancelDeleteCommandCommand();
+            CreateCancelDeleteCommand();
             InitializeOBM();
         }
 
@@ -194,7 +194,7 @@ namespace Ixtelin.Synapse3.Advanced.ViewModel
             return;
         }
         public ICommand CancelDeleteCommand { get; internal set; }
-        private void CreateCancelDeleteCommandCommand()
+        private void CreateCancelDeleteCommand()
         {
             CancelDeleteCommand = new RelayCommand(CancelDelete);
         }
